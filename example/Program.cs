@@ -1,11 +1,18 @@
-// The start: does the Unity player's part, laying out the scene that the editor would hold and playing it.
+// The start: lays out the scene that the Unity editor would hold, and plays it.
 using UnityEngine;
 using UnityEngine.UI;
 
+PromoServer.Start();
 var (_, promotion, diamond) = Scene.Lay();
-Player.Play(3, () => promotion.panel.activeSelf);
-Console.WriteLine($"Panel shown: {promotion.panel.activeSelf}; icon one shown: {promotion.iconOne.gameObject.activeSelf}; icon two shown: {promotion.iconTwo.gameObject.activeSelf}");
+Player.Play(3, () => Scene.Shown(promotion));
+Console.WriteLine($"Panel: {promotion.panel.activeSelf}; icons: {promotion.iconOne.gameObject.activeSelf}, {promotion.iconTwo.gameObject.activeSelf}; promo image: {promotion.appImage.sprite?.rect}");
 Console.WriteLine($"Diamond turned {diamond.transform.eulerAngles.z} degrees");
+// Each input line clicks the panel's button of that name.
+while (Console.ReadLine() is { } button)
+{
+    typeof(CrossPromotionManager).GetMethod(button.Trim())?.Invoke(promotion, null);
+    Console.WriteLine("Panel shown: " + promotion.panel.activeSelf);
+}
 
 public static class Scene
 {
@@ -14,19 +21,15 @@ public static class Scene
         var server = new GameObject().AddComponent<Server>();
         var promotion = new GameObject().AddComponent<CrossPromotionManager>();
         promotion.panel = new GameObject();
-        promotion.panel.SetActive(false);
         promotion.appImage = new GameObject().AddComponent<Image>();
-        promotion.iconOne = Hidden();
-        promotion.iconTwo = Hidden();
+        promotion.iconOne = new GameObject().AddComponent<Image>();
+        promotion.iconTwo = new GameObject().AddComponent<Image>();
+        foreach (var hidden in new[] { promotion.panel, promotion.iconOne.gameObject, promotion.iconTwo.gameObject }) hidden.SetActive(false);
         var diamond = new GameObject().AddComponent<DiamondAnim>();
         diamond.speed = 90;
         return (server, promotion, diamond);
     }
 
-    static Image Hidden()
-    {
-        var image = new GameObject().AddComponent<Image>();
-        image.gameObject.SetActive(false);
-        return image;
-    }
+    public static bool Shown(CrossPromotionManager promotion) =>
+        promotion.panel.activeSelf && promotion.iconOne.gameObject.activeSelf && promotion.iconTwo.gameObject.activeSelf;
 }
