@@ -86,7 +86,7 @@ public class CrossPromotionManager : UnityEngine.MonoBehaviour {
 
     bool showPanel = false;
     IEnumerator downloadImage (string url){
-	WWW www = new WWW (url);
+	using WWW www = new WWW (url);
 	
 	yield return www;
 		
@@ -102,7 +102,7 @@ public class CrossPromotionManager : UnityEngine.MonoBehaviour {
 		}
 	}
 	IEnumerator downloadIconOne (string url){
-    WWW www = new WWW (url);
+    using WWW www = new WWW (url);
     
     yield return www;
         
@@ -112,7 +112,7 @@ public class CrossPromotionManager : UnityEngine.MonoBehaviour {
         }
     }
     IEnumerator downloadIconTwo (string url){
-    WWW www = new WWW (url);
+    using WWW www = new WWW (url);
     
     yield return www;
         

@@ -85,6 +85,7 @@ public class Server : MonoBehaviour
              OnDataFailedToRecive();
             UnityEngine.Debug.Log("WWW Error: "+ www.error);
      }  
+     www.Dispose();
   }
     private JObject _serverObject;
 

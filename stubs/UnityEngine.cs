@@ -106,10 +106,10 @@ public static class PlayerPrefs
     public static void SetInt(string key, int value) => File.WriteAllText(Stored(key), value.ToString());
 }
 
-public class WWW
+public class WWW : HttpClient
 {
     readonly Task<byte[]> download;
-    public WWW(string url) => download = new HttpClient().GetByteArrayAsync(url);
+    public WWW(string url) => download = GetByteArrayAsync(url);
     public bool isDone => download.IsCompleted;
     public string error => download.Exception?.InnerException.Message;
     public string text => Encoding.UTF8.GetString(download.Result);
