@@ -63,8 +63,7 @@ public class Server : MonoBehaviour
         
           FB.Init(onFacebookInit, onHideUnity);
            
-          WWW myBlaBlaRequest = new WWW("http://www.promo-server.example/application/299");
-          StartCoroutine (WaitForRequest(myBlaBlaRequest));
+          StartCoroutine (WaitForRequest(new WWW("http://www.promo-server.example/application/299")));
     }
     IEnumerator WaitForRequest(WWW www)
   {
